@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the host's scene as the program does, with the calls its commands make.</summary>
+static class Play
+{
+    const string Colors = "RGBPCOYV";
+
+    /// <summary>
+    /// A fresh start of the app: the game's statics as a new process has them, a storage file
+    /// holding these key=value lines, then the scene.
+    /// </summary>
+    public static void Start(params string[] prefs)
+    {
+        GameConfig.isGuiding = false;
+        GameConfig.guideStep = 0;
+        GameConfig.Mode_Game = EMode.Basic;
+        GameConfig.Mode_Bright = false;
+        GameConfig.skinId = GameConfig.nextSkinId = 0;
+        GameConfig.playedVideoComplete = false;
+        string file = Path.GetTempFileName();
+        File.WriteAllLines(file, prefs);
+        Host.Start(file);
+    }
+
+    /// <summary>
+    /// Starts on a saved Basic game, the tutorial done: cells and pieces written as three
+    /// letters for the S, M and L slots, R G B P C O Y V a colour and '.' an empty slot.
+    /// </summary>
+    public static void StartSaved(string tray, string board, params string[] prefs)
+    {
+        var lines = new List<string> { "guide_new=false", "guide_first_new=false", "Basic_new=false", "Basic=" + Map(tray) + "@" + Map(board) };
+        lines.AddRange(prefs);
+        Start(lines.ToArray());
+    }
+
+    public static string Map(string groups)
+    {
+        var parts = new List<string>();
+        foreach (string g in groups.Split(' '))
+            parts.Add(string.Join("_", Array.ConvertAll(g.ToCharArray(), c => Colors.IndexOf(c).ToString())));
+        return string.Join("#", parts);
+    }
+
+    /// <summary>The rings of a cell or piece in the same letters.</summary>
+    public static string Letters(RingGroup rg)
+    {
+        var s = "";
+        for (int i = 0; i < 3; i++)
+            s += rg.GetRingColor(i) < 0 ? '.' : Colors[rg.GetRingColor(i)];
+        return s;
+    }
+
+    public static string Board() => string.Join(" ", GameGroup.instance.ringGroups.ConvertAll(Letters));
+    public static string Tray() => string.Join(" ", Array.ConvertAll(PlayerGroup.instance.ringGroups, Letters));
+
+    /// <summary>Carries out a host command; returns what it printed.</summary>
+    public static string Do(string command)
+    {
+        var output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            Assert.Null(Host.Do(command));
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Empty(Engine.errors);
+        return output.ToString();
+    }
+
+    public static string Screen => Host.Screen();
+
+    public static bool Active(string name) => GameObject.Find(name) != null;
+}
