@@ -31,13 +31,7 @@ public static class Host
                     button.onClick.Invoke();
                     break;
                 case "drag":
-                    Vector3 from = Camera.main.WorldToScreenPoint(PlayerGroup.instance.ringGroups[int.Parse(w[1])].transform.position);
-                    Vector3 to = Camera.main.WorldToScreenPoint(GameGroup.instance.ringGroups[int.Parse(w[2])].transform.position) - GameConfig.MovOffset;
-                    Input.Press(from);
-                    Engine.Frame();
-                    Input.Move(to);
-                    Engine.Frame();
-                    Input.Release(to);
+                    Drag(int.Parse(w[1]), int.Parse(w[2]));
                     break;
                 case "key":
                     Input.PressKey(Enum.Parse<KeyCode>(w[1]));
@@ -65,6 +59,22 @@ public static class Host
         }
         Engine.Run(1);
         return null;
+    }
+
+    /// <summary>
+    /// Drags tray piece onto board cell: pressed on the piece, moved, released where the game
+    /// draws the held rings over the cell (it adds GameConfig.MovOffset to the finger).
+    /// </summary>
+    public static void Drag(int piece, int cell)
+    {
+        Vector3 from = Camera.main.WorldToScreenPoint(PlayerGroup.instance.ringGroups[piece].transform.position);
+        Vector3 to = Camera.main.WorldToScreenPoint(GameGroup.instance.ringGroups[cell].transform.position) - GameConfig.MovOffset;
+        Input.Press(from);
+        Engine.Frame();
+        Input.Move(to);
+        Engine.Frame();
+        Input.Release(to);
+        Engine.Frame();
     }
 
     /// <summary>The active texts and buttons, and the board's cells and the tray's pieces.</summary>

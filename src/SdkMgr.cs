@@ -28,6 +28,7 @@ public class SdkMgr : MonoBehaviour
     /// </summary>
     public static void PlayVideo()
     { 
+        AppUtils.Instance.PlayVedio();
     }
 
 

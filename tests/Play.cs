@@ -11,21 +11,31 @@ static class Play
 {
     const string Colors = "RGBPCOYV";
 
+    static string file;
+
     /// <summary>
     /// A fresh start of the app: the game's statics as a new process has them, a storage file
-    /// holding these key=value lines, then the scene.
+    /// holding these key=value lines, then the scene. Returns what it printed.
     /// </summary>
-    public static void Start(params string[] prefs)
+    public static string Start(params string[] prefs)
     {
+        file = Path.GetTempFileName();
+        File.WriteAllLines(file, prefs);
+        return Restart();
+    }
+
+    /// <summary>Quits the app, which saves the storage file, and starts it again on that file.</summary>
+    public static string Restart(bool quit = false)
+    {
+        if (quit)
+            Engine.Quit();
         GameConfig.isGuiding = false;
         GameConfig.guideStep = 0;
         GameConfig.Mode_Game = EMode.Basic;
         GameConfig.Mode_Bright = false;
         GameConfig.skinId = GameConfig.nextSkinId = 0;
         GameConfig.playedVideoComplete = false;
-        string file = Path.GetTempFileName();
-        File.WriteAllLines(file, prefs);
-        Host.Start(file);
+        return Capture(() => Host.Start(file));
     }
 
     /// <summary>
@@ -60,14 +70,17 @@ static class Play
     public static string Tray() => string.Join(" ", Array.ConvertAll(PlayerGroup.instance.ringGroups, Letters));
 
     /// <summary>Carries out a host command; returns what it printed.</summary>
-    public static string Do(string command)
+    public static string Do(string command) => Capture(() => Assert.Null(Host.Do(command)));
+
+    /// <summary>What the action printed; no script may have thrown.</summary>
+    public static string Capture(Action action)
     {
         var output = new StringWriter();
         TextWriter console = Console.Out;
         Console.SetOut(output);
         try
         {
-            Assert.Null(Host.Do(command));
+            action();
         }
         finally
         {
@@ -80,4 +93,6 @@ static class Play
     public static string Screen => Host.Screen();
 
     public static bool Active(string name) => GameObject.Find(name) != null;
+
+    public static string Pref(string key) => PlayerPrefs.GetString(key, null);
 }
