@@ -186,7 +186,7 @@ public class GameView : MonoBehaviour
             game_bg.SetActive(true);
             guide_bg.SetActive(false);
 
-            if (DataMgr.GetModeState().Equals("true"))
+            if (DataMgr.GetModeState().Equals("true") || !PlayerPrefs.HasKey(GameConfig.Mode_Game.ToString()))
             {
                 if (GameConfig.Mode_Game.Equals(EMode.Basic))
                 {

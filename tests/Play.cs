@@ -49,6 +49,23 @@ static class Play
         Start(lines.ToArray());
     }
 
+    /// <summary>StartSaved, then the menu's classic button restores the game.</summary>
+    public static string Saved(string tray, string board, params string[] prefs)
+    {
+        StartSaved(tray, board, prefs);
+        return Do("click modeBasic_btn");
+    }
+
+    /// <summary>A 3 x 3 board with these cells set, the others empty.</summary>
+    public static string Cells(params (int cell, string rings)[] set)
+    {
+        var cells = new string[9];
+        Array.Fill(cells, "...");
+        foreach (var (cell, rings) in set)
+            cells[cell] = rings;
+        return string.Join(" ", cells);
+    }
+
     public static string Map(string groups)
     {
         var parts = new List<string>();

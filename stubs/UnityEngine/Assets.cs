@@ -44,7 +44,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) => prefs[key] = value;
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
         public static void SetInt(string key, int value) => prefs[key] = value.ToString();
-        public static void DeleteAll() => prefs.Clear();
+        public static bool HasKey(string key) => prefs.ContainsKey(key);
 
         public static void Load(string path)
         {
