@@ -56,7 +56,7 @@ namespace DG.Tweening
                 begin();
                 begin = null;
             }
-            float p = duration <= 0 ? 1 : Math.Min(1, (elapsed - delay) / duration);
+            float p = elapsed - delay >= duration - 0.0001f ? 1 : (elapsed - delay) / duration;
             apply(p);
             if (p < 1)
                 return false;
