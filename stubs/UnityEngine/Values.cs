@@ -10,7 +10,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 one => new Vector2(1, 1);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static float Distance(Vector2 a, Vector2 b) => (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
@@ -65,11 +64,10 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random source = new System.Random();
+        static readonly System.Random source = new System.Random();
 
         /// <summary>A number from min up to but not including max.</summary>
         public static int Range(int min, int max) => min < max ? source.Next(min, max) : min;
         public static float value => (float)source.NextDouble();
-        public static void InitState(int seed) => source = new System.Random(seed);
     }
 }
