@@ -40,7 +40,7 @@ public class AppTests
     [Fact]
     public void TheVideoAlertStopsDraggingAndEitherButtonClosesItOnTheEndAlert()
     {
-        const string tray = "R.. ..G ..B", board = "G.Y B.Y P.Y C.Y G.Y B.Y P.Y C.Y ..Y";
+        string tray = Play.DeadTray, board = Play.DeadBoard;
         foreach (string button in new[] { "close_btn", "video_btn" })
         {
             Play.Saved(tray, board, "Earse=true");

@@ -4,14 +4,10 @@ using Xunit;
 
 public class GameTests
 {
-    // Piece 0 fits only cell 8; after it the other two fit nowhere.
-    const string DeadTray = "R.. ..G ..B";
-    static readonly string DeadBoard = "G.Y B.Y P.Y C.Y G.Y B.Y P.Y C.Y ..Y";
-
     [Fact]
     public void ADeadEndSpendsTheFreeEraserOnceThenShowsTheEndAlert()
     {
-        Play.Saved(DeadTray, DeadBoard, "Earse=true");
+        Play.Saved(Play.DeadTray, Play.DeadBoard, "Earse=true");
         Play.Do("drag 0 8");
         string board = Play.Board();
         Assert.Equal(18, board.Count(char.IsLetter) + PlayerGroup.instance.curScore);
@@ -19,7 +15,7 @@ public class GameTests
         Assert.All(PlayerGroup.instance.ringGroups, rg => Assert.False(rg.CheckFullEmpty()));
         Assert.Equal("false", Play.Pref("Earse"));
 
-        Play.Saved(DeadTray, DeadBoard, "Best_Basic=0");
+        Play.Saved(Play.DeadTray, Play.DeadBoard, "Best_Basic=0");
         Play.Do("drag 0 8");
         Assert.Contains("text endAlert_t:   No more moves / Press to continue", Play.Screen);
         Play.Do("click end_btn");

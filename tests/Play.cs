@@ -13,6 +13,9 @@ static class Play
 
     static string file;
 
+    /// <summary>Piece 0 fits only cell 8 of this board; after it the other two fit nowhere.</summary>
+    public const string DeadTray = "R.. ..G ..B", DeadBoard = "G.Y B.Y P.Y C.Y G.Y B.Y P.Y C.Y ..Y";
+
     /// <summary>
     /// A fresh start of the app: the game's statics as a new process has them, a storage file
     /// holding these key=value lines, then the scene. Returns what it printed.

@@ -28,7 +28,7 @@ public class TimedTests
     [Fact]
     public void ATimedDeadEndPausesTheClockAtTheEndAlert()
     {
-        Play.Start("guide_new=false", "Basic_new=false", "Time_new=false", "Time=" + Play.Map("R.. ..G ..B") + "@" + Play.Map("G.Y B.Y P.Y C.Y G.Y B.Y P.Y C.Y ..Y"));
+        Play.Start("guide_new=false", "Basic_new=false", "Time_new=false", "Time=" + Play.Map(Play.DeadTray) + "@" + Play.Map(Play.DeadBoard));
         Play.Do("click modeTime_btn");
         Play.Do("drag 0 8");
         string screen = Play.Screen;
