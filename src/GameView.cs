@@ -857,6 +857,7 @@ public class GameView : MonoBehaviour
 			GameConfig.guideStep = 0;
 			hand.DestroyObject ();
 			mask.DestroyMask ();
+			this.backInGuide_btn.gameObject.SetActive (false);
 
             for (int i = 0; i < gameView.Length; i++)
             {

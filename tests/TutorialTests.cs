@@ -46,5 +46,7 @@ public class TutorialTests
         Play.Do("drag 1 4");
         Play.Do("click backInGuide_btn");
         Assert.Contains("buttons: modeBasic_btn modeTime_btn guide_btn sound_btn", Play.Screen);
+        Play.Do("click modeBasic_btn");
+        Assert.Contains("buttons: back_btn earse_btn", Play.Screen);
     }
 }
