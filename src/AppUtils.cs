@@ -115,8 +115,9 @@ public class AppUtils : MonoBehaviour
         {
             if (currentTime != 0)
             {
-                // ToFileTime counts 100-nanosecond intervals, so 500 is 0.05 ms.
-                if (DateTime.Now.ToFileTime() - currentTime >= 500)
+                // ToFileTime counts 100-nanosecond intervals, as TimeSpan ticks do: a second press
+                // within 500 ms quits.
+                if (DateTime.Now.ToFileTime() - currentTime < TimeSpan.FromMilliseconds(500).Ticks)
                 {
                     //统计退出应用
                     AppUtils.Instance.uploadStatistic("", "退出应用", "", CLICK, "", "", "");
@@ -157,11 +158,11 @@ public class AppUtils : MonoBehaviour
     /// <param name="type"></param>
     public void uploadStatistic(string channel, string customCode, string senderId, int operateType, string tabCategory, string remarks, string type)
     {
-        if (Application.platform.Equals(RuntimePlatform.WindowsEditor))
+        if (!Application.platform.Equals(RuntimePlatform.Android))
         {
             return;
         }
-        AndroidJavaClass stattisticManager = new AndroidJavaClass("com.batmobi.unity.StatisticManager");
+        using AndroidJavaClass stattisticManager = new AndroidJavaClass("com.batmobi.unity.StatisticManager");
         if (stattisticManager != null)
         {
             // operateType takes one of the SHOW to REGISTERED codes declared above.

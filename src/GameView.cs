@@ -470,7 +470,7 @@ public class GameView : MonoBehaviour
 			this.guide_text1.gameObject.SetActive (true);
             for (int i = 0; i < guideStep0_arrows.Length; i++)
             {
-				guideStep0_arrows[i].GetComponent<Image>().DOFade(230, 0);
+				guideStep0_arrows[i].GetComponent<Image>().DOFade(230 / 255f, 0);
             }
 
 			guideStep0_arrows [0].parent.gameObject.SetActive (false);
@@ -752,10 +752,11 @@ public class GameView : MonoBehaviour
                     }
 
                     //成功放下后
+                    int newScore = playerGroup.curScore + add * this.playerGroup.elimChan;
                     DOTween.To(
                         () => { return playerGroup.curScore; },
                         x => { playerGroup.curScore = x; },
-                        playerGroup.curScore + add * this.playerGroup.elimChan,
+                        newScore,
                         0.35f);
                     playerGroup.RefreshColorMax();
 
@@ -773,7 +774,7 @@ public class GameView : MonoBehaviour
                     // player will actually hold.
                     CheckDead();
                     DataMgr.SaveMap(playerGroup, gameGroup);
-                    DataMgr.SetModeCurScore(playerGroup.curScore);
+                    DataMgr.SetModeCurScore(newScore);
                     // The combo banner appears only from a chain of 2 upward and is destroyed when
                     // its 0.8 s rise ends.
                     if (this.playerGroup.elimChan >= 2)

@@ -8,7 +8,7 @@ public class Hand : MonoBehaviour
 {
     private static Hand _instance;
 
-    public Hand Instance
+    public static Hand Instance
     {
         get 
         {

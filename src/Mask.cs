@@ -10,7 +10,7 @@ public class Mask : MonoBehaviour
     static Mask _instance;
 
 
-    public Mask Instance
+    public static Mask Instance
     {
         get
         {

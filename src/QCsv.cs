@@ -84,11 +84,15 @@ public class QCsv
     }
 
     /// <summary>
-    /// Dictionary.Add throws if fileName is already cached, and a missing file is stored as null.
+    /// Dictionary.Add throws if fileName is already cached. A missing file is not cached.
     /// </summary>
     public static void LoadFile(string fileName)
     {
-        fileDic.Add(fileName, ReadFile(fileName));
+        string[][] file = ReadFile(fileName);
+        if (file != null)
+        {
+            fileDic.Add(fileName, file);
+        }
     }
 
     public static void Clear(string fileName)

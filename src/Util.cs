@@ -8,7 +8,7 @@ public class Util
         child.SetParent(parent);
         // SetParent keeps the world scale by default, so the local scale is reset to match the new
         // parent.
-        child.localScale = Vector2.one;
+        child.localScale = Vector3.one;
     }
 
     /// <summary>
@@ -36,7 +36,14 @@ public class Util
     //随机排序
     public static List<int> RandomSort(List<int> l)
     {
-        l.Sort((a, b) => { return Random.Range(-1, 2); });
+        // Fisher-Yates: each element swaps with one at or before it, so every order is equally likely.
+        for (int i = l.Count - 1; i > 0; i--)
+        {
+            int j = Random.Range(0, i + 1);
+            int t = l[i];
+            l[i] = l[j];
+            l[j] = t;
+        }
         return l;
     }
     //取得历史最高分

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,8 @@ public class AppTests
     public void TheBackKeyTwiceQuitsAfterUploadingTheStatistic()
     {
         Play.Start("guide_new=false", "Basic_new=false");
+        Play.Do("key Escape");
+        System.Threading.Thread.Sleep(600);
         Play.Do("key Escape");
         Assert.False(Engine.quitting);
         Assert.Contains("uploadStatistic(退出应用, 2)", Play.Do("key Escape"));
@@ -83,8 +86,23 @@ public class AppTests
     {
         Resources.Add("csv/items", new TextAsset("id,name\r\n1,ring"));
         Assert.Equal("", QCsv.Read("missing", 1, "name"));
+        QCsv.LoadFile("absent");
+        Assert.Equal("", QCsv.Read("absent", 1, "name"));
         Assert.Equal("", QCsv.Read("items", 2, "name"));
         Assert.Equal("", QCsv.Read("items", 1, "price"));
+    }
+
+    [Fact]
+    public void RandomSortGivesEachOrderOfThreeEqually()
+    {
+        var counts = new Dictionary<string, int>();
+        for (int n = 0; n < 6000; n++)
+        {
+            string order = string.Join("", Util.RandomSort(new List<int> { 0, 1, 2 }));
+            counts[order] = counts.GetValueOrDefault(order) + 1;
+        }
+        Assert.Equal(6, counts.Count);
+        Assert.All(counts.Values, c => Assert.InRange(c, 850, 1150));
     }
 
     [Fact]

@@ -45,6 +45,8 @@ public class GameTests
     {
         Play.Saved("R.. .G. ..B", Play.Cells((0, "R.."), (1, "R.."), (5, ".B.")));
         Play.Do("drag 0 2");
+        Play.Restart(quit: true);
+        Play.Do("click modeBasic_btn");
         Play.Do("drag 1 4");
         Play.Do("click back_btn");
         Assert.Contains("buttons: modeBasic_btn", Play.Screen);

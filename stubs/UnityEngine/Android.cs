@@ -4,7 +4,7 @@
 // OnVideoEnd to the object named AppUtils.
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         protected readonly string className;
         bool videoLoaded;
@@ -24,6 +24,10 @@ namespace UnityEngine
                 videoLoaded = false;
                 Engine.Post(() => GameObject.Find("AppUtils")?.SendMessage("OnVideoEnd"));
             }
+        }
+
+        public void Dispose()
+        {
         }
     }
 
