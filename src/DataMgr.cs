@@ -70,12 +70,12 @@ public class DataMgr
 
         string gameStr = PlayerPrefs.GetString(mode.ToString(), "-1");
         gameStr = gameStr.Split('@')[partId];
-        string[] arr1 = gameStr.Split('#');
+        string[] groups = gameStr.Split('#');
 
-        for (int i = 0; i < arr1.Length; i++)
+        for (int i = 0; i < groups.Length; i++)
         {
-            string[] arr2 = arr1[i].Split('_');
-            l.Add(arr2);
+            string[] colors = groups[i].Split('_');
+            l.Add(colors);
         }
 
         return l;
@@ -92,12 +92,12 @@ public class DataMgr
 
         string gameStr = PlayerPrefs.GetString("PrevMap" + GameConfig.Mode_Game, "-1");
         gameStr = gameStr.Split('@')[partId];
-        string[] arr1 = gameStr.Split('#');
+        string[] groups = gameStr.Split('#');
 
-        for (int i = 0; i < arr1.Length; i++)
+        for (int i = 0; i < groups.Length; i++)
         {
-            string[] arr2 = arr1[i].Split('_');
-            l.Add(arr2);
+            string[] colors = groups[i].Split('_');
+            l.Add(colors);
         }
         return l;
     }

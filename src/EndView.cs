@@ -149,11 +149,11 @@ public class EndView : MonoBehaviour {
         }
         // Skin ids start at 1, so the id is shifted down by one to index the prefab array.
         // nextShapes needs at least ten entries.
-        GameObject nextShape1 = GameObject.Instantiate(nextShapes[GameConfig.nextSkinId - 1]) as GameObject;
-        nextShape1.transform.SetParent(shape1);
-        nextShape1.transform.localPosition = Vector2.zero;
-        nextShape1.transform.localScale = Vector3.one;
-        nextShape = nextShape1.transform;
+        GameObject go = GameObject.Instantiate(nextShapes[GameConfig.nextSkinId - 1]) as GameObject;
+        go.transform.SetParent(shape1);
+        go.transform.localPosition = Vector2.zero;
+        go.transform.localScale = Vector3.one;
+        nextShape = go.transform;
 
         video_ui.SetActive(true);
         desc_t.text = LangMgr.EndGameoverContext;

@@ -141,12 +141,12 @@ public class GameView : MonoBehaviour
 		if (GameConfig.Mode_Game.Equals(EMode.Time))
 		{
 			this.watch.gameObject.SetActive(true);
-			ShowEaesrBtn(false);
+			ShowEarseBtn(false);
 		}
 		else
 		{
 			this.watch.gameObject.SetActive(false);
-			ShowEaesrBtn(true);
+			ShowEarseBtn(true);
 		}
 
         isGameover = false;
@@ -191,7 +191,7 @@ public class GameView : MonoBehaviour
                 if (GameConfig.Mode_Game.Equals(EMode.Basic))
                 {
                     DataMgr.SetEarseState("true");
-                    ShowEaesrBtn(true);
+                    ShowEarseBtn(true);
                 }
                 playerGroup.New();
             }
@@ -253,7 +253,7 @@ public class GameView : MonoBehaviour
         curScore_t.text = playerGroup.curScore.ToString();
     }
 
-	public void ShowEaesrBtn (bool isShow)
+	public void ShowEarseBtn (bool isShow)
 	{
         // The eraser shows only when the caller allows it and the stored erase state is "true". It
         // stays hidden after it has been used once.
@@ -266,7 +266,7 @@ public class GameView : MonoBehaviour
 		// The eraser is single use: after one random elimination the state turns "false" until a
 		// path sets it back to "true".
 		DataMgr.SetEarseState ("false");
-		ShowEaesrBtn (false);
+		ShowEarseBtn (false);
 	}
 
 	public void SaveAndNewAfterRandomElimByColor()
@@ -422,7 +422,7 @@ public class GameView : MonoBehaviour
 			this.top_bar.SetActive (false);
             playerGroup.elimChan = 0;
             print("elimChan reset=" + playerGroup.elimChan);
-			ShowEaesrBtn (false);
+			ShowEarseBtn (false);
 			dic.Clear();
 			dic.Add(1, ERingColors.Blue); 
 			gameGroup.SetNew(4, dic); 
@@ -495,7 +495,7 @@ public class GameView : MonoBehaviour
 			hand.DestroyObject ();
 			mask.DestroyMask ();
 			playerGroup.New ();
-			ShowEaesrBtn (true);
+			ShowEarseBtn (true);
 			this.guide_text2.gameObject.SetActive (false);
 			// Clearing isGuiding here makes later placements deal normal pieces instead of calling
 			// DoGuide.
@@ -608,29 +608,29 @@ public class GameView : MonoBehaviour
 		switch(GameConfig.Mode_Game)
 		{
 		case EMode.Basic:
-			var bb = PlayerPrefs.GetInt("Best_Basic", 0);
-			if (curScore > bb)
+			var prevScore = PlayerPrefs.GetInt("Best_Basic", 0);
+			if (curScore > prevScore)
 			{
 				PlayerPrefs.SetInt("Best_Basic", curScore);
 			}
 			break;
 		case EMode.Diamond:
-			bb = PlayerPrefs.GetInt("Best_Diamond", 0);
-			if (curScore > bb)
+			prevScore = PlayerPrefs.GetInt("Best_Diamond", 0);
+			if (curScore > prevScore)
 			{
 				PlayerPrefs.SetInt("Best_Diamond", curScore);
 			}
 			break;
 		case EMode.Time:
-			bb = PlayerPrefs.GetInt("Best_Time", 0);
-			if (curScore > bb)
+			prevScore = PlayerPrefs.GetInt("Best_Time", 0);
+			if (curScore > prevScore)
 			{
 				PlayerPrefs.SetInt("Best_Time", curScore);
 			}
 			break;
 		case EMode.One:
-			bb = PlayerPrefs.GetInt("Best_One", 0);
-			if (curScore > bb)
+			prevScore = PlayerPrefs.GetInt("Best_One", 0);
+			if (curScore > prevScore)
 			{
 				PlayerPrefs.SetInt("Best_One", curScore);
 			}

@@ -46,18 +46,18 @@ public class LangMgr : MonoBehaviour {
         for (int i = 0; i < GuideContext.Length; i++)
         {
             // The statics are overwritten with a single language and hold no '#' afterwards.
-            GuideContext[i] = SplitByLand(GuideContext[i]);
+            GuideContext[i] = SplitByLang(GuideContext[i]);
         }
 
-        EndGameoverContext = SplitByLand(EndGameoverContext);
-        EndAlertContext = SplitByLand(EndAlertContext);
+        EndGameoverContext = SplitByLang(EndGameoverContext);
+        EndAlertContext = SplitByLang(EndAlertContext);
 
-        EndVideoContet = SplitByLand(EndVideoContet);
-        EndNewContext = SplitByLand(EndNewContext);
-        VideoAlert = SplitByLand(VideoAlert);
+        EndVideoContet = SplitByLang(EndVideoContet);
+        EndNewContext = SplitByLang(EndNewContext);
+        VideoAlert = SplitByLang(VideoAlert);
     }
 
-    private string SplitByLand(string s)
+    private string SplitByLang(string s)
     {
         // A string with fewer '#' parts than the index throws IndexOutOfRangeException.
         return s.Split(new char[] { '#' })[(int)curLang];

@@ -68,8 +68,8 @@ public class QCsv
         // leftover newline. An empty string comes back if no row or column matches.
         for (int i = 1; i < rowNum; i++)
         {
-            string stuID = string.Format("\n{0}", rowCnt);
-            if (file[i][0] == stuID)
+            string rowId = string.Format("\n{0}", rowCnt);
+            if (file[i][0] == rowId)
             {
                 for (int j = 0; j < colNum; j++)
                 {

@@ -40,7 +40,7 @@ public class VideoAlert : MonoBehaviour
     {
         video_btn.onClick.AddListener(() =>
         {
-            GameView.instance.ShowEaesrBtn(false);
+            GameView.instance.ShowEarseBtn(false);
 
             CloseAlert(true);
         });
