@@ -74,8 +74,7 @@ public class DataMgr
 
         for (int i = 0; i < groups.Length; i++)
         {
-            string[] colors = groups[i].Split('_');
-            l.Add(colors);
+            l.Add(groups[i].Split('_'));
         }
 
         return l;
@@ -96,8 +95,7 @@ public class DataMgr
 
         for (int i = 0; i < groups.Length; i++)
         {
-            string[] colors = groups[i].Split('_');
-            l.Add(colors);
+            l.Add(groups[i].Split('_'));
         }
         return l;
     }

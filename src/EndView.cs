@@ -149,7 +149,7 @@ public class EndView : MonoBehaviour {
         }
         // Skin ids start at 1, so the id is shifted down by one to index the prefab array.
         // nextShapes needs at least ten entries.
-        GameObject go = GameObject.Instantiate(nextShapes[GameConfig.nextSkinId - 1]) as GameObject;
+        GameObject go = GameObject.Instantiate(nextShapes[GameConfig.nextSkinId - 1]);
         go.transform.SetParent(shape1);
         go.transform.localPosition = Vector2.zero;
         go.transform.localScale = Vector3.one;

@@ -69,7 +69,6 @@ public class GameGroup : MonoBehaviour
         // Divisor that spaces cells on screen; the larger diamond board uses 10 so its wider grid
         // fits.
         int n = GameConfig.Mode_Game.Equals(EMode.Diamond)?10:6;
-        int id = 0;
         for (int i = -2; i <= 2;i ++ )
         {
             for (int j = -2; j <= 2; j++)
@@ -93,7 +92,6 @@ public class GameGroup : MonoBehaviour
                 // Grid coordinate is stored as (column, row); neighbour lookup in Eliminate
                 // depends on this order.
                 rg.idx = new Vector2(j, i);
-                id++;
                 Util.ReSet(rg.transform, transform);
                 // Example on a 1080x1920 screen, square mode, j=1, i=0: x = 540 + 1.75*1080/6 =
                 // 855, y = 960 + 60 = 1020.

@@ -114,16 +114,14 @@ public class GameView : MonoBehaviour
         // height of 1280 the target is 640 + 1280*0.9/6 = 832 px; at a height of 1920 it is 960 +
         // 1920*0.8/6 = 1216 px.
         guide_text1.transform.position = Util.Screen2WrdPos(-80, (int)(Screen.height / 2 + Screen.height*((Screen.height == 1280) ? 0.9 : 0.8) / 6));
-        var gtPosY = guide_text1.transform.position.y;
-        guide_text1.transform.position = new Vector3(gtPos, gtPosY);
+        guide_text1.transform.position = new Vector3(gtPos, guide_text1.transform.position.y);
 
 
         gtPos = guide_text2.transform.position.x;
         // This sits below mid-screen. For example, at a height of 1280 it is 640 - 1280*0.1/6 ≈
         // 618 px after the int cast.
         guide_text2.transform.position = Util.Screen2WrdPos(-80, (int)(Screen.height / 2 + Screen.height * -((Screen.height == 1280) ? 0.1 : 0.2) / 6));
-        gtPosY = guide_text2.transform.position.y;
-        guide_text2.transform.position = new Vector3(gtPos, gtPosY);
+        guide_text2.transform.position = new Vector3(gtPos, guide_text2.transform.position.y);
 
         EndAlert.SetActive(false);
 

@@ -137,18 +137,17 @@ public class PlayerGroup : MonoBehaviour
     /// </summary>
     public void  RefreshColorMax()
     {
-        int score = curScore;
-        if (score < 50)
+        if (curScore < 50)
             colorMax = 3;
-        else if (score >= 50 && score < 100)
+        else if (curScore >= 50 && curScore < 100)
             colorMax = 4;
-        else if (score >= 100 && score < 130)
+        else if (curScore >= 100 && curScore < 130)
             colorMax = 5;
-        else if (score >= 130 && score < 150)
+        else if (curScore >= 130 && curScore < 150)
             colorMax = 6;
-        else if (score >= 150 && score < 200)
+        else if (curScore >= 150 && curScore < 200)
             colorMax = 7;
-        else if (score >= 200)
+        else if (curScore >= 200)
             colorMax = 8;
     }
 

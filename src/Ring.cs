@@ -77,7 +77,6 @@ public class Ring : MonoBehaviour
         GameObject fx = Instantiate(GameGroup.instance.block_fx);
         fx.transform.SetParent(transform);
         fx.transform.localPosition = new Vector3(0f,0f,5f);
-        Color color = GameConfig.RingColors_basic[(int)this.color];
         fx.GetComponent<ParticleSystem>().startColor = GameConfig.RingColors_fx[(int)this.color];
         // Unparented so the effect stays when the ring is pooled.
         fx.transform.SetParent(null);

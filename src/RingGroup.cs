@@ -69,8 +69,7 @@ public class RingGroup : MonoBehaviour
     /// <param name="num"></param>
     public void  SetSortLayer(int num)
     {
-        int count = m_rings.Length;        
-          for (int i = 0; i < count; i++)
+          for (int i = 0; i < m_rings.Length; i++)
           {
               if (null != m_rings[i])
               {
