@@ -53,7 +53,7 @@ public class AppUtils : MonoBehaviour
     public const int DEFAULTSCREENHEIGHT2K = 2560;
 
     public const int DEFAULTSCREENWIDTH720 = 720;
-    public const int DEFAULTSCTEENHEIGHT720 = 1280;
+    public const int DEFAULTSCREENHEIGHT720 = 1280;
 
 
     AndroidJavaObject m_activity = null;

@@ -53,7 +53,7 @@ public class EndView : MonoBehaviour {
             GameView[1].SetActive(false);
             // Deactivating the view fires OnDisable, which destroys the preview shape.
             gameObject.SetActive(false);
-            AppUtils.Instance.uploadStatistic("", "左上角返回", "", 2, "", "", "");
+            AppUtils.Instance.uploadStatistic("", "左上角返回", "", AppUtils.CLICK, "", "", "");
         });
 
         replay_btn.onClick.AddListener(delegate
@@ -69,7 +69,7 @@ public class EndView : MonoBehaviour {
                 // Time mode needs its countdown restarted on replay, starting from 40.
                 TimeMgr.instance.TimeStart(40);
             }
-            AppUtils.Instance.uploadStatistic("", "再来一次", "", 2, "", "", "");
+            AppUtils.Instance.uploadStatistic("", "再来一次", "", AppUtils.CLICK, "", "", "");
         });
 
         record_btn.onClick.AddListener(delegate
@@ -101,7 +101,7 @@ public class EndView : MonoBehaviour {
         share_btn.onClick.AddListener(delegate
         {
             AppUtils.Instance.Share();
-            AppUtils.Instance.uploadStatistic("", "FB分享", "", 2, "", "", "");
+            AppUtils.Instance.uploadStatistic("", "FB分享", "", AppUtils.CLICK, "", "", "");
 
         });
     }
@@ -117,7 +117,7 @@ public class EndView : MonoBehaviour {
         // rolled.
         GameConfig.skinId = GameConfig.nextSkinId;
         instance.HideVideoAndShowNextShape();
-        AppUtils.Instance.uploadStatistic("", "更换形状", "", 2, "", "", "");
+        AppUtils.Instance.uploadStatistic("", "更换形状", "", AppUtils.CLICK, "", "", "");
     }
 
     public void Show(int curScore)

@@ -113,14 +113,14 @@ public class GameView : MonoBehaviour
         // Only y comes from this screen-space point and x is restored below. For example, at a
         // height of 1280 the target is 640 + 1280*0.9/6 = 832 px; at a height of 1920 it is 960 +
         // 1920*0.8/6 = 1216 px.
-        guide_text1.transform.position = Util.Screen2WrdPos(-80, (int)(Screen.height / 2 + Screen.height*((Screen.height == 1280) ? 0.9 : 0.8) / 6));
+        guide_text1.transform.position = Util.Screen2WrdPos(-80, (int)(Screen.height / 2 + Screen.height*((Screen.height == AppUtils.DEFAULTSCREENHEIGHT720) ? 0.9 : 0.8) / 6));
         guide_text1.transform.position = new Vector3(gtPos, guide_text1.transform.position.y);
 
 
         gtPos = guide_text2.transform.position.x;
         // This sits below mid-screen. For example, at a height of 1280 it is 640 - 1280*0.1/6 ≈
         // 618 px after the int cast.
-        guide_text2.transform.position = Util.Screen2WrdPos(-80, (int)(Screen.height / 2 + Screen.height * -((Screen.height == 1280) ? 0.1 : 0.2) / 6));
+        guide_text2.transform.position = Util.Screen2WrdPos(-80, (int)(Screen.height / 2 + Screen.height * -((Screen.height == AppUtils.DEFAULTSCREENHEIGHT720) ? 0.1 : 0.2) / 6));
         guide_text2.transform.position = new Vector3(gtPos, guide_text2.transform.position.y);
 
         EndAlert.SetActive(false);
@@ -813,7 +813,7 @@ public class GameView : MonoBehaviour
 			{
 				RandomElimByPlayedVideo();
 
-				AppUtils.Instance.uploadStatistic("", "使用橡皮", "", 2, "", "", "");
+				AppUtils.Instance.uploadStatistic("", "使用橡皮", "", AppUtils.CLICK, "", "", "");
 			}
 		}
 		);
@@ -822,7 +822,7 @@ public class GameView : MonoBehaviour
 		{
 			ShowEndView();
 
-			AppUtils.Instance.uploadStatistic("", "下一局", "", 2, "", "", "");
+			AppUtils.Instance.uploadStatistic("", "下一局", "", AppUtils.CLICK, "", "", "");
 		}
 		);
 
@@ -843,7 +843,7 @@ public class GameView : MonoBehaviour
                 mainView[i].gameObject.SetActive(true);
             }
 
-            AppUtils.Instance.uploadStatistic("", "左上角返回", "", 2, "", "", "");
+            AppUtils.Instance.uploadStatistic("", "左上角返回", "", AppUtils.CLICK, "", "", "");
         });
 
 		this.backInGuide_btn.onClick.AddListener (() => 
@@ -867,7 +867,7 @@ public class GameView : MonoBehaviour
                 mainView[i].gameObject.SetActive(true);
             }
 
-			AppUtils.Instance.uploadStatistic("", "退出引导", "", 2, "", "", "");
+			AppUtils.Instance.uploadStatistic("", "退出引导", "", AppUtils.CLICK, "", "", "");
 		}
 		);
 	}

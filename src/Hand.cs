@@ -50,7 +50,7 @@ public class Hand : MonoBehaviour
             road.transform.localPosition = new Vector2(3.3f, -4.6f);
             // Tween end is picked for 1920 and 2560 tall screens, with a default for other
             // heights.
-            hand.transform.DOLocalMoveY(Screen.height == 1920 ? 0.4f : (Screen.height == 2560 ? 0.25f : 0.7f), 1.0f);
+            hand.transform.DOLocalMoveY(Screen.height == AppUtils.DEFAULTSCREENHEIGHT ? 0.4f : (Screen.height == AppUtils.DEFAULTSCREENHEIGHT2K ? 0.25f : 0.7f), 1.0f);
         }
         else
         {
@@ -58,7 +58,7 @@ public class Hand : MonoBehaviour
             road.SetActive(true);
             hand.transform.localPosition = new Vector2(0.7f, -6.0f);
             road.transform.localPosition = new Vector2(0f, -4.9f);
-            hand.transform.DOLocalMoveY(Screen.height == 1920 ? -2.95f : (Screen.height == 2560 ? -3.1f : -2.6f), 1.0f);
+            hand.transform.DOLocalMoveY(Screen.height == AppUtils.DEFAULTSCREENHEIGHT ? -2.95f : (Screen.height == AppUtils.DEFAULTSCREENHEIGHT2K ? -3.1f : -2.6f), 1.0f);
         }
        
     }

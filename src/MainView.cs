@@ -92,7 +92,7 @@ public class MainView : MonoBehaviour
         modeBasic_btn.onClick.AddListener(() =>
         {
             ChangeMode(EMode.Basic);
-            AppUtils.Instance.uploadStatistic("", "经典模式", "", 2, "", "", "");
+            AppUtils.Instance.uploadStatistic("", "经典模式", "", AppUtils.CLICK, "", "", "");
         });
 
         modeTime_btn.onClick.AddListener(() =>
@@ -100,7 +100,7 @@ public class MainView : MonoBehaviour
             ChangeMode(EMode.Time);
             // The timed mode's timer is started with 40 after the game view has been built.
             TimeMgr.instance.TimeStart(40);
-            AppUtils.Instance.uploadStatistic("", "计时模式", "", 2, "", "", "");
+            AppUtils.Instance.uploadStatistic("", "计时模式", "", AppUtils.CLICK, "", "", "");
         });
 
         guide_btn.onClick.AddListener(() =>
@@ -108,7 +108,7 @@ public class MainView : MonoBehaviour
             SoundMgr.instance.PlaySound(Sound.click);
             DataMgr.SetGuideState(true);
             ChangeMode(EMode.Basic);
-            AppUtils.Instance.uploadStatistic("", "新手引导", "", 2, "", "", "");
+            AppUtils.Instance.uploadStatistic("", "新手引导", "", AppUtils.CLICK, "", "", "");
         });
 
         sound_btn.onClick.AddListener(() =>
@@ -119,8 +119,8 @@ public class MainView : MonoBehaviour
             SwitchSound(SoundMgr.instance.SoundOn);
             SoundMgr.instance.PlaySound(Sound.click);
             if (SoundMgr.instance.SoundOn)
-                AppUtils.Instance.uploadStatistic("", "打开声音", "", 2, "", "", "");
-            else AppUtils.Instance.uploadStatistic("", "关闭声音", "", 2, "", "", "");
+                AppUtils.Instance.uploadStatistic("", "打开声音", "", AppUtils.CLICK, "", "", "");
+            else AppUtils.Instance.uploadStatistic("", "关闭声音", "", AppUtils.CLICK, "", "", "");
         });
     }
 
