@@ -380,7 +380,7 @@ public class GameView : MonoBehaviour
 					colors.Add (j, Util.GetERingColorByIdx (int.Parse (players [i] [j])));
 				}
 			}
-			// Row i maps to tray group i. Rows 368-379 do the same for board cell i.
+			// Row i maps to tray group i. The loop below does the same for board cell i.
 			playerGroup.SetNew (i, colors);
 		}
 

@@ -64,8 +64,9 @@ public class QCsv
 
         int rowNum = file.Length;
         int colNum = file[0].Length;
-        // Row 0 is the header. The first column is matched against "\n" + rowCnt because of that
-        // leftover newline. An empty string comes back if no row or column matches.
+        // Row 0 is the header. The first column is matched against "\n" + rowCnt because ReadFile
+        // splits at '\r' and leaves each row's '\n'. An empty string comes back if no row or column
+        // matches.
         for (int i = 1; i < rowNum; i++)
         {
             string rowId = string.Format("\n{0}", rowCnt);
